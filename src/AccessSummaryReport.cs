@@ -8,8 +8,6 @@ using ToolControlReports.Nodes;
 using ToolControlSystem;
 using ToolControlSystem.Enums;
 using ToolControlSystem.LocalizedText;
-using ToolControlSystem.PubSub;
-using ToolControlSystem.Utility;
 using ToolControlSystem.Wcf;
 
 namespace ToolControlReports

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using ToolControlDatabase;
 using ToolControlSystem;
-using ToolControlSystem.BaseClasses;
 using ToolControlSystem.Enums;
 using ToolControlSystem.LocalizedText;
 using ToolControlSystem.Wcf;

@@ -3,7 +3,6 @@ using System.Data.Common;
 using Common;
 using System.Linq;
 using System.ComponentModel;
-using Reports;
 using System;
 using System.Drawing;
 using System.Collections.Generic;

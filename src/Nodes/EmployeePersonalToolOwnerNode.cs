@@ -38,51 +38,51 @@ namespace ToolControlReports.Nodes
                 {
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.PersonalToolOwnerFullName,
+                        column: ReportHeadersEnum.PersonalToolOwnerFullName,
                         isSelected: true,
-                        columnWidth: 2.5f,
+                        width: 2.5f,
                         filterInfo: new ReportListFilter(ReportHeadersEnum.PersonalToolOwnerFullName, request),
-                        exportable: true
+                        usableInReport: true
                     ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.PersonalToolOwnerId,
+                        column: ReportHeadersEnum.PersonalToolOwnerId,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                     ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.PersonalToolOwnerEmail,
+                        column: ReportHeadersEnum.PersonalToolOwnerEmail,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                     ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.PersonalToolOwnerWorkPhone,
+                        column: ReportHeadersEnum.PersonalToolOwnerWorkPhone,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                     ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.PersonalToolOwnerMobilePhone,
+                        column: ReportHeadersEnum.PersonalToolOwnerMobilePhone,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                     ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.PersonalToolOwnerFirstName,
+                        column: ReportHeadersEnum.PersonalToolOwnerFirstName,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                     ),
                 };
             }

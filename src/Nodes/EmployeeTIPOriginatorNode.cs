@@ -35,51 +35,51 @@ namespace ToolControlReports.Nodes
             {
                 new(
                     parent: this,
-                    header: ReportHeadersEnum.TIPOriginatorFullName,
+                    column: ReportHeadersEnum.TIPOriginatorFullName,
                     isSelected: true,
-                    columnWidth: 2.5f,
+                    width: 2.5f,
                     filterInfo: new ReportListFilter(ReportHeadersEnum.TIPOriginatorFullName, request),
-                    exportable: true
+                    usableInReport: true
                     ),
                 new(
                     parent: this,
-                    header: ReportHeadersEnum.TIPOriginatorId,
+                    column: ReportHeadersEnum.TIPOriginatorId,
                     isSelected: false,
-                    columnWidth: 1.0f,
+                    width: 1.0f,
                     filterInfo: new ReportStringFilter(),
-                    exportable: true
+                    usableInReport: true
                     ),
                 new(
                     parent: this,
-                    header: ReportHeadersEnum.TIPOriginatorEmail,
+                    column: ReportHeadersEnum.TIPOriginatorEmail,
                     isSelected: false,
-                    columnWidth: 1.0f,
+                    width: 1.0f,
                     filterInfo: new ReportStringFilter(),
-                    exportable: true
+                    usableInReport: true
                     ),
                 new(
                     parent: this,
-                    header: ReportHeadersEnum.TIPOriginatorWorkPhone,
+                    column: ReportHeadersEnum.TIPOriginatorWorkPhone,
                     isSelected: false,
-                    columnWidth: 1.0f,
+                    width: 1.0f,
                     filterInfo: new ReportStringFilter(),
-                    exportable: true
+                    usableInReport: true
                     ),
                 new(
                     parent: this,
-                    header: ReportHeadersEnum.TIPOriginatorMobilePhone,
+                    column: ReportHeadersEnum.TIPOriginatorMobilePhone,
                     isSelected: false,
-                    columnWidth: 1.0f,
+                    width: 1.0f,
                     filterInfo: new ReportStringFilter(),
-                    exportable: true
+                    usableInReport: true
                     ),
                 new(
                     parent: this,
-                    header: ReportHeadersEnum.TIPOriginatorFirstName,
+                    column: ReportHeadersEnum.TIPOriginatorFirstName,
                     isSelected: false,
-                    columnWidth: 1.0f,
+                    width: 1.0f,
                     filterInfo: new ReportStringFilter(),
-                    exportable: true
+                    usableInReport: true
                     ),
             };
         }

@@ -36,51 +36,51 @@ namespace ToolControlReports.Nodes
                 {
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.TIPResponsibleFullName,
+                        column: ReportHeadersEnum.TIPResponsibleFullName,
                         isSelected: true,
-                        columnWidth: 2.5f,
+                        width: 2.5f,
                         filterInfo: new ReportListFilter(ReportHeadersEnum.TIPResponsibleFullName, request),
-                        exportable: true
+                        usableInReport: true
                         ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.TIPResponsibleId,
+                        column: ReportHeadersEnum.TIPResponsibleId,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                         ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.TIPResponsibleEmail,
+                        column: ReportHeadersEnum.TIPResponsibleEmail,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                         ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.TIPResponsibleWorkPhone,
+                        column: ReportHeadersEnum.TIPResponsibleWorkPhone,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                         ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.TIPResponsibleMobilePhone,
+                        column: ReportHeadersEnum.TIPResponsibleMobilePhone,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                         ),
                     new(
                         parent: this,
-                        header: ReportHeadersEnum.TIPResponsibleFirstName,
+                        column: ReportHeadersEnum.TIPResponsibleFirstName,
                         isSelected: false,
-                        columnWidth: 1.0f,
+                        width: 1.0f,
                         filterInfo: new ReportStringFilter(),
-                        exportable: true
+                        usableInReport: true
                         )
                 };
             }

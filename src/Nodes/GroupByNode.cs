@@ -19,7 +19,7 @@ namespace ToolControlReports.Nodes
             ReportTreeNode parent,
             List<ReportHeadersEnum> headers,
             bool isSelected,
-            ReportFilterInfo filterInfo
+            ReportFilterInfo filterInfo = null
         )
             : base(
                 parent,
@@ -49,16 +49,16 @@ namespace ToolControlReports.Nodes
                     headers.Select(
                         h => new ReportTreeNode(
                             parent:this, 
-                            header: h, 
+                            column: h, 
                             isSelected: false, 
-                            columnWidth:1, 
+                            width:1, 
                             filterInfo: null, 
-                            exportable: true, 
-                            groupable: true, 
-                            glossarible: false, 
+                            usableInReport: true, 
+                            allowNodeMovement: true, 
+                            displayFilter: false, 
                             false,
                             false,
-                            keepHashCode: false))
+                            preSelectFilter: false))
                         .ToList();
 
                 // Children is assigned on the UI thread, presumably because the collection is

@@ -35,25 +35,25 @@ namespace ToolControlReports.Nodes
             {
                 new(
                     parent: this,
-                    header: ReportHeadersEnum.MaintenanceStatus,
+                    column: ReportHeadersEnum.MaintenanceStatus,
                     isSelected: true,
-                    columnWidth: 1.5f,
+                    width: 1.5f,
                     filterInfo: new ReportListFilter(ReportHeadersEnum.MaintenanceStatus,request),
-                    exportable: true 
+                    usableInReport: true 
                     ),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceScheduledDate, isSelected: true, columnWidth: 1.0f, filterInfo: new ReportDateTimeFilter(true, false), exportable: true, groupable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceRecordID, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceMasterPartNumber, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceMasterDescription, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceToolSerialNumber, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceToolLocationSet, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceToolLocation, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceToolStatusSet, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceToolStatus, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceOwnerSet, isSelected: false, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceLastCompletionDate, isSelected: true, columnWidth: 1.0f, filterInfo: new ReportDateTimeFilter(true, false){ReportInterval = 2, Days = 30.ToString()}, exportable: true, keepHashCode: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceLastCompletedBy, isSelected: true, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
-                new(parent: this, header: ReportHeadersEnum.MaintenanceLastResult, isSelected: true, columnWidth: 1.0f, filterInfo: new ReportIntFilter(), exportable: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceScheduledDate, isSelected: true, width: 1.0f, filterInfo: new ReportDateTimeFilter(true, false), usableInReport: true, allowNodeMovement: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceRecordID, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceMasterPartNumber, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceMasterDescription, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceToolSerialNumber, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceToolLocationSet, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceToolLocation, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceToolStatusSet, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceToolStatus, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceOwnerSet, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceLastCompletionDate, isSelected: true, width: 1.0f, filterInfo: new ReportDateTimeFilter(true, false){ReportInterval = 2, Days = 30.ToString()}, usableInReport: true, preSelectFilter: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceLastCompletedBy, isSelected: true, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceLastResult, isSelected: true, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
             };
         }
 

@@ -20,7 +20,7 @@ namespace ToolControlReports.Nodes
         /// bool is the initial selection and the number is the relative default width, so the
         /// archive name at 2 gets twice the width of a width-1 column.
         /// </summary>
-        public MasterToolNode(ReportTreeNode parent, bool isSelected, WcfReportRequestData request, ReportFilterInfo filterInfo)
+        public MasterToolNode(ReportTreeNode parent, bool isSelected, WcfReportRequestData request, ReportFilterInfo filterInfo = null)
             : base(parent, ReportHeadersEnum.ReportMasterTool, isSelected, 0, filterInfo, true, null, true, null, null, null, true)
         {
             Children = new ObservableCollectionRange<ReportTreeNode>
@@ -36,7 +36,7 @@ namespace ToolControlReports.Nodes
                                    1,
                                    new ReportListFilter(ReportHeadersEnum.MasterToolIssueBehavior, request),
                                    true,
-                                   dataConverter: new IssueBehaviorReportDataConverter()),
+                                   reportConverter: new IssueBehaviorReportDataConverter()),
 
                 new ReportTreeNode(this, ReportHeadersEnum.MasterToolStockgroup,                    false, 1, new ReportStringFilter()),
                 new ReportTreeNode(this, ReportHeadersEnum.MasterToolToolclass,                     false, 1, new ReportStringFilter()),
@@ -71,7 +71,7 @@ namespace ToolControlReports.Nodes
             }
         }
 
-        public MasterToolNode(IEnumerable<ReportTreeNode> legacyChildren, ReportTreeNode parent, bool isSelected, WcfReportRequestData request, ReportFilterInfo filterInfo)
+        public MasterToolNode(IEnumerable<ReportTreeNode> legacyChildren, ReportTreeNode parent, bool isSelected, WcfReportRequestData request, ReportFilterInfo filterInfo = null)
             : base(parent, ReportHeadersEnum.ReportMasterTool, isSelected, 0, filterInfo)
         {
             EditableColumn = false;

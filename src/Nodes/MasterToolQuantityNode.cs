@@ -11,7 +11,7 @@ namespace ToolControlReports.Nodes
     [DataContract]
     public class MasterToolQuantityNode : ReportTreeNode
     {
-        public MasterToolQuantityNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo)
+        public MasterToolQuantityNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo = null)
             : base(parent, ReportHeadersEnum.ReportMasterToolQuantity, isSelected, 0, filterInfo, true, null, true, null, null, null, true)
         {
             // Price and the quantity limits use float filters, so comparisons keep fractional

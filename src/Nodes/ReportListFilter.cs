@@ -217,8 +217,8 @@ namespace ToolControlReports.Nodes
 					}
 				case ReportHeadersEnum.LogDetailsAction:
 					{
-						var logDetailsActionConverter = TypeDescriptor.GetConverter(typeof(LogActions));
-						foreach (var value in Enum.GetValues(typeof(LogActions)))
+						var logDetailsActionConverter = TypeDescriptor.GetConverter(typeof(ActionType));
+						foreach (var value in Enum.GetValues(typeof(ActionType)))
 						{
 							retval.Add(new ReportFilterItem((int)value, logDetailsActionConverter.ConvertToString(null, System.Globalization.CultureInfo.CurrentUICulture, value)));
 						}

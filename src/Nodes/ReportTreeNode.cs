@@ -9,7 +9,6 @@ using System.Windows.Input;
 using ToolControlSystem;
 using ToolControlSystem.Enums;
 using System.Xml.Serialization;
-using ToolControlSystem.Properties;
 using ToolControlSystem.Wcf;
 using GrapeCityInterface;
 

@@ -15,7 +15,7 @@ namespace ToolControlReports.Nodes {
     /// </summary>
     [DataContract]
     public class ToolLocationNode : ReportTreeNode {
-        public ToolLocationNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo) : base(parent, ReportHeadersEnum.ToolStorageLocation, isSelected, 0F, filterInfo) {
+        public ToolLocationNode(ReportTreeNode parent, bool isSelected = true, ReportFilterInfo filterInfo = null) : base(parent, ReportHeadersEnum.ToolStorageLocation, isSelected, 0F, filterInfo) {
             ObservableCollectionRange<ReportTreeNode> children = new ObservableCollectionRange<ReportTreeNode>();
 
             // Name is the only child selected by default, so picking the group yields at least one

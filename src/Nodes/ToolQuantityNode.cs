@@ -13,7 +13,7 @@ namespace ToolControlReports.Nodes
         /// SerialNumber is the only child selected at start. Creating it does not change this
         /// node's ColumnSelected.
         /// </summary>
-        public ToolQuantityNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo)
+        public ToolQuantityNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo = null)
             : base(parent, ReportHeadersEnum.Quantity, isSelected, width: 0f, filterInfo: filterInfo, usableInReport: true, displayWidth:true, hasOwnChildren:true)
         {
             {

@@ -44,7 +44,7 @@ namespace ToolControlReports.Nodes {
         /// Header type and filter both follow the field's data type; an unsupported data type
         /// throws from GetReportFilterInfo.
         /// </summary>
-        public UserDefinedFieldDynamicNode(ReportTreeNode parent, WcfUserDefinedField userDefinedFieldInfo, bool isSelected) :
+        public UserDefinedFieldDynamicNode(ReportTreeNode parent, WcfUserDefinedField userDefinedFieldInfo, bool isSelected = false) :
             base(parent, userDefinedFieldInfo.DataType.GetReportHeaderType(), isSelected, 1F, GetReportFilterInfo(userDefinedFieldInfo.DataType)) {
             mDisplayName = userDefinedFieldInfo.NameText?.ToString();
             mUserDefinedFieldInfo = userDefinedFieldInfo;

@@ -1,14 +1,11 @@
-using Common.Logging;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Policy;
 using ToolControlDatabase;
-using ToolControlDatabase.DataAccessObjects.Device.Behaviours;
 using ToolControlReports.Nodes;
 using ToolControlSystem;
 using ToolControlSystem.Enums;
 using ToolControlSystem.LocalizedText;
-using ToolControlSystem.Report;
 using ToolControlSystem.Wcf;
 
 namespace ToolControlReports.Reports

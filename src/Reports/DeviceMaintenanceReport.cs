@@ -1,17 +1,12 @@
-using Common.Logging;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Policy;
 using ToolControlDatabase;
-using ToolControlDatabase.DataAccessObjects.Device.Behaviours;
 using ToolControlReports.Nodes;
 using ToolControlReports.Reports;
 using ToolControlSystem;
-using ToolControlSystem.DataAccessObjects.Device;
 using ToolControlSystem.Enums;
-using ToolControlSystem.Helpers;
 using ToolControlSystem.LocalizedText;
-using ToolControlSystem.Report;
 using ToolControlSystem.Wcf;
 
 namespace ToolControlReports.Reports

@@ -1,4 +1,3 @@
-using Common.Logging;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -8,13 +7,8 @@ using System.Windows;
 using ToolControlDatabase;
 using ToolControlReports.Nodes;
 using ToolControlSystem;
-using ToolControlSystem.DataAccessObjects.Device;
-using ToolControlSystem.DataAccessObjects.Location;
 using ToolControlSystem.Enums;
-using ToolControlSystem.Helpers;
 using ToolControlSystem.LocalizedText;
-using ToolControlSystem.Report;
-using ToolControlSystem.Report.MessageData;
 using ToolControlSystem.Wcf;
 
 namespace ToolControlReports.Reports
@@ -92,7 +86,7 @@ namespace ToolControlReports.Reports
                                     (
                                         SELECT 
                                             ToolID,
-                                            CASE WHEN MAX(IssueBehavior) = {(int)IssueBehaviorEnum.BulkNotRequireIssuing} THEN 0 ELSE SUM(Quantity) END AS AffectedIssuedQuantity,
+                                            CASE WHEN MAX(IssueBehavior) = {(int)IssueBehavior.BulkNotRequireIssuing} THEN 0 ELSE SUM(Quantity) END AS AffectedIssuedQuantity,
                                             SUM(Quantity) AS TotalIssuedQuantity
                                         FROM IssuedTools
                                         GROUP BY ToolID

@@ -1,11 +1,6 @@
-using Common.Logging;
 using ToolControlSystem;
-using ToolControlSystem.DataAccessObjects.Device;
-using ToolControlSystem.DataAccessObjects.Location;
 using ToolControlSystem.Enums;
-using ToolControlSystem.Helpers;
 using ToolControlSystem.LocalizedText;
-using ToolControlSystem.Report;
 using ToolControlSystem.Wcf;
 using System;
 using System.Collections.Generic;
@@ -13,8 +8,6 @@ using System.Data;
 using System.Linq;
 using ToolControlDatabase;
 using ToolControlReports.Nodes;
-using ToolControlSystem.Database;
-using ToolControlSystem.Object;
 
 namespace ToolControlReports.Reports
 {
@@ -93,7 +86,7 @@ namespace ToolControlReports.Reports
                             (
 	                            SELECT 
 		                            ToolID,
-		                            CASE WHEN MAX(IssueBehavior) = {(int)IssueBehaviorEnum.BulkNotRequireIssuing} THEN 0 ELSE SUM(Quantity) END AS AffectedIssuedQuantity,
+		                            CASE WHEN MAX(IssueBehavior) = {(int)IssueBehavior.BulkNotRequireIssuing} THEN 0 ELSE SUM(Quantity) END AS AffectedIssuedQuantity,
                                     SUM(Quantity) AS TotalIssuedQuantity
 	                            FROM IssuedTools
 		                            GROUP BY ToolID

@@ -1,7 +1,4 @@
-using Common.Logging;
 using ToolControlDatabase;
-using ToolControlDatabase.DataAccessObjects.Device.Behaviours;
-using ToolControlDatabase.ReportCommon;
 using ToolControlReports.Nodes;
 using ToolControlSystem;
 using ToolControlSystem.Enums;
@@ -9,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using ToolControlSystem.LocalizedText;
-using ToolControlSystem.Report;
 using ToolControlSystem.Wcf;
 
 namespace ToolControlReports.Reports

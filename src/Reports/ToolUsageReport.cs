@@ -6,6 +6,7 @@ using ToolControlDatabase;
 using ToolControlReports.Nodes;
 using ToolControlSystem;
 using ToolControlSystem.Enums;
+using ToolControlSystem.LocalizedText;
 using ToolControlSystem.Wcf;
 
 namespace ToolControlReports.Reports
@@ -21,7 +22,7 @@ namespace ToolControlReports.Reports
         public ToolUsageReport(WcfReportRequestData request, ReportTreeNode rootNode) : base(request)
         {
             {
-                Description = LocalizedText.GUIStrings.ToolUsageDescription;
+                Description = GUIStrings.ToolUsageDescription;
 
                 // A supplied tree replaces the default columns entirely; the default column set
                 // below is only added when none is given.

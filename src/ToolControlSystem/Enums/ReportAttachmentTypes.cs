@@ -1,0 +1,12 @@
+namespace ToolControlSystem.Enums
+{
+    public enum ReportAttachmentTypes
+    {
+        Excel,
+        Rtf,
+        Html,
+        Tiff,
+        Txt,
+        Pdf
+    }
+}

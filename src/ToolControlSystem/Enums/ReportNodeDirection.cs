@@ -1,0 +1,8 @@
+namespace ToolControlSystem.Enums
+{
+    public enum ReportNodeDirection
+    {
+        Up,
+        Down
+    }
+}
