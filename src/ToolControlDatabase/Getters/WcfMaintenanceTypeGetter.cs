@@ -12,7 +12,7 @@ namespace ToolControlDatabase.Getters
 
         public List<WcfMaintenanceType> GetAll()
         {
-            return Read("MaintenanceTypes", (id, name) => new WcfMaintenanceType { Id = id, DisplayName = name });
+            return Read("MaintenanceTypes", "CustomTextID", (id, name) => new WcfMaintenanceType { Id = id, DisplayName = name });
         }
     }
 }

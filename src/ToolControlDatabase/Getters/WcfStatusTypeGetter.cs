@@ -12,7 +12,7 @@ namespace ToolControlDatabase.Getters
 
         public List<WcfStatusType> GetAll()
         {
-            return Read("StatusTypes", (id, name) => new WcfStatusType { Id = id, DisplayName = name });
+            return Read("StatusTypes", "NameTextID", (id, name) => new WcfStatusType { Id = id, DisplayName = name });
         }
     }
 }

@@ -36,7 +36,7 @@ namespace ToolControlDatabase.Getters
 
         List<WcfUserDefinedField> Read(int? id)
         {
-            string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            string language = CustomTextLanguage.Column;
             var fields = new List<WcfUserDefinedField>();
             using (DbCommand command = DalFactory.GetDbCommand($@"SELECT udf.ID, udf.DataType, ct.{language}, udf.TargetTable
                 FROM UserDefinedFields AS udf LEFT JOIN CustomText AS ct ON ct.ID = udf.NameTextID
