@@ -286,7 +286,7 @@ namespace ToolControlReports
             ColumnStrings.Add(ReportHeadersEnum.ToolLocationChildPath, "ln.thePath");
             ColumnStrings.Add(ReportHeadersEnum.ToolLocationNotes, "tl.Notes");
 
-            ColumnStrings.Add(ReportHeadersEnum.LocationName, "l.Name");
+            ColumnStrings.Add(ReportHeadersEnum.LocationName, "stl.Name");
             ColumnStrings.Add(ReportHeadersEnum.LocationGroupName, "lg.Name");
 
             ColumnStrings.Add(ReportHeadersEnum.EventLogEventTime, "el.EventTime");
@@ -297,7 +297,7 @@ namespace ToolControlReports
             ColumnStrings.Add(ReportHeadersEnum.EventLogDataIDWas, "el.DataIDWas");
             ColumnStrings.Add(ReportHeadersEnum.EventLogDataIDIs, "el.DataIDIs");
             ColumnStrings.Add(ReportHeadersEnum.EventLogData, "el.Data");
-            ColumnStrings.Add(ReportHeadersEnum.EventLogStorageToolCategoryName, $"st_ct.{culture}");
+            ColumnStrings.Add(ReportHeadersEnum.EventLogStorageToolCategoryName, $"st_ct.{culture.TwoLetterISOLanguageName}");
             ColumnStrings.Add(ReportHeadersEnum.EventLogProcessID, "el.ProcessID");
 
             ColumnStrings.Add(ReportHeadersEnum.AffectedEmployeeID, "ae.ID");
@@ -514,6 +514,207 @@ namespace ToolControlReports
             ColumnStrings.Add(ReportHeadersEnum.GroupedTipStatusList, "ts_Grp.StatusIdList");
 
             ColumnStrings.Add(ReportHeadersEnum.ToolStatusGroupingListString, string.Format("{0}", 0));
+
+            // Employee, affected employee and device contact columns of the report trees
+            ColumnStrings.Add(ReportHeadersEnum.EmployeeNumber, "e.CustomerID");
+            ColumnStrings.Add(ReportHeadersEnum.EmployeeName, "e.DisplayName");
+            ColumnStrings.Add(ReportHeadersEnum.EmployeeBadge, "e.Badge");
+            ColumnStrings.Add(ReportHeadersEnum.EmployeeGroup, "(SELECT MIN(g1.Name) FROM Employees_Groups eg1 INNER JOIN Groups g1 ON g1.ID = eg1.GroupId WHERE eg1.EmployeeId = e.ID)");
+            ColumnStrings.Add(ReportHeadersEnum.EmployeeShift, "e.Shift");
+            ColumnStrings.Add(ReportHeadersEnum.EmployeeTag, "e.Tag");
+            ColumnStrings.Add(ReportHeadersEnum.AffectedEmployeeNumber, "ae.CustomerID");
+            ColumnStrings.Add(ReportHeadersEnum.AffectedEmployeeName, "ae.DisplayName");
+            ColumnStrings.Add(ReportHeadersEnum.AffectedEmployeeBadge, "ae.Badge");
+            ColumnStrings.Add(ReportHeadersEnum.AffectedEmployeeGroup, "(SELECT MIN(g1.Name) FROM Employees_Groups eg1 INNER JOIN Groups g1 ON g1.ID = eg1.GroupId WHERE eg1.EmployeeId = ae.ID)");
+            ColumnStrings.Add(ReportHeadersEnum.AffectedEmployeeShift, "ae.Shift");
+            ColumnStrings.Add(ReportHeadersEnum.AffectedEmployeeTag, "ae.Tag");
+            ColumnStrings.Add(ReportHeadersEnum.ResponsibleTypeTkz, "re.DisplayName");
+            ColumnStrings.Add(ReportHeadersEnum.ResponsibleUserID, "re.CustomerID");
+            ColumnStrings.Add(ReportHeadersEnum.ResponsibleName, "re.FirstName");
+            ColumnStrings.Add(ReportHeadersEnum.ResponsibleFamily, "re.LastName");
+            ColumnStrings.Add(ReportHeadersEnum.ResponsibleDepID, "re.DepartmentID");
+            ColumnStrings.Add(ReportHeadersEnum.ResponsibleDepName, "re.DepartmentName");
+
+            // Tools in process: destination employee, originator, responsible employee, personal tool owner, places
+            ColumnStrings.Add(ReportHeadersEnum.TipDestResponsibleTypeTkz, "tipdestemp.DisplayName");
+            ColumnStrings.Add(ReportHeadersEnum.TipDestResponsibleUserID, "tipdestemp.CustomerID");
+            ColumnStrings.Add(ReportHeadersEnum.TipDestResponsibleName, "tipdestemp.FirstName");
+            ColumnStrings.Add(ReportHeadersEnum.TipDestResponsibleFamily, "tipdestemp.LastName");
+            ColumnStrings.Add(ReportHeadersEnum.TipDestResponsibleDepID, "tipdestemp.DepartmentID");
+            ColumnStrings.Add(ReportHeadersEnum.TipDestResponsibleDepName, "tipdestemp.DepartmentName");
+            ColumnStrings.Add(ReportHeadersEnum.TIPOriginatorFullName, "tipoe.DisplayName");
+            ColumnStrings.Add(ReportHeadersEnum.TIPOriginatorId, "tipoe.CustomerID");
+            ColumnStrings.Add(ReportHeadersEnum.TIPOriginatorEmail, "tipoe.Email");
+            ColumnStrings.Add(ReportHeadersEnum.TIPOriginatorWorkPhone, "tipoe.WorkPhone");
+            ColumnStrings.Add(ReportHeadersEnum.TIPOriginatorMobilePhone, "tipoe.MobilePhone");
+            ColumnStrings.Add(ReportHeadersEnum.TIPOriginatorFirstName, "tipoe.FirstName");
+            ColumnStrings.Add(ReportHeadersEnum.TIPResponsibleFullName, "tipre.DisplayName");
+            ColumnStrings.Add(ReportHeadersEnum.TIPResponsibleId, "tipre.CustomerID");
+            ColumnStrings.Add(ReportHeadersEnum.TIPResponsibleEmail, "tipre.Email");
+            ColumnStrings.Add(ReportHeadersEnum.TIPResponsibleWorkPhone, "tipre.WorkPhone");
+            ColumnStrings.Add(ReportHeadersEnum.TIPResponsibleMobilePhone, "tipre.MobilePhone");
+            ColumnStrings.Add(ReportHeadersEnum.TIPResponsibleFirstName, "tipre.FirstName");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolOwnerFullName, "pto.DisplayName");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolOwnerId, "pto.CustomerID");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolOwnerEmail, "pto.Email");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolOwnerWorkPhone, "pto.WorkPhone");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolOwnerMobilePhone, "pto.MobilePhone");
+            ColumnStrings.Add(ReportHeadersEnum.TipPlaceStateTkz, "tiploc.Name");
+            ColumnStrings.Add(ReportHeadersEnum.TipPlaceCardType, "tiploc.CardType");
+            ColumnStrings.Add(ReportHeadersEnum.TipPlaceFacil, "tiploc.Facility");
+            ColumnStrings.Add(ReportHeadersEnum.TipDestPlaceStateTkz, "tipdestloc.Name");
+            ColumnStrings.Add(ReportHeadersEnum.TipDestPlaceCardType, "tipdestloc.CardType");
+            ColumnStrings.Add(ReportHeadersEnum.TipDestPlaceFacil, "tipdestloc.Facility");
+            ColumnStrings.Add(ReportHeadersEnum.TIP_ID, $"ct.{culture.TwoLetterISOLanguageName}");
+            ColumnStrings.Add(ReportHeadersEnum.TIP_CreatedDateTime, "tip.StartTime");
+            ColumnStrings.Add(ReportHeadersEnum.TIP_CalibrationStatus, "tip.CalibrationStatus");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolNameStd, "pt.Description");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolStdNo, "pt.PartNumber");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolCustomName, "pt.CustomName");
+            ColumnStrings.Add(ReportHeadersEnum.PersonalToolCustomStdNo, "pt.CustomPartNumber");
+
+            // Device location and tool storage location
+            ColumnStrings.Add(ReportHeadersEnum.LocationState, "stl.ID");
+            ColumnStrings.Add(ReportHeadersEnum.LocationCardType, "stl.CardType");
+            ColumnStrings.Add(ReportHeadersEnum.LocationFacil, "stl.Facility");
+            ColumnStrings.Add(ReportHeadersEnum.LocationPlace, "stl.Place");
+            ColumnStrings.Add(ReportHeadersEnum.LocationWarhouseID, "stl.WarehouseID");
+            ColumnStrings.Add(ReportHeadersEnum.LocationWarhouseName, "stl.WarehouseName");
+            ColumnStrings.Add(ReportHeadersEnum.LocationDestFacility, "stl.DestFacility");
+            ColumnStrings.Add(ReportHeadersEnum.LocationSourceFacility, "stl.SourceFacility");
+            ColumnStrings.Add(ReportHeadersEnum.LocationSourcePlace, "stl.SourcePlace");
+            ColumnStrings.Add(ReportHeadersEnum.LocationCreationDate, "stl.CreationDate");
+            ColumnStrings.Add(ReportHeadersEnum.ToolStorageLocationName, "tl.Name");
+            ColumnStrings.Add(ReportHeadersEnum.ToolStorageLocationType, "tl.LocationType");
+            ColumnStrings.Add(ReportHeadersEnum.ToolStorageLocationNumber, "tl.CustomerID");
+
+            // Tool, its parent and its quantities
+            ColumnStrings.Add(ReportHeadersEnum.SerialNumber, "t.SerialNumber");
+            ColumnStrings.Add(ReportHeadersEnum.MP, "mt.PartNumber");
+            ColumnStrings.Add(ReportHeadersEnum.ToolName, "t.Name");
+            ColumnStrings.Add(ReportHeadersEnum.DateCreated, "t.DateCreated");
+            ColumnStrings.Add(ReportHeadersEnum.DateModified, "t.DateModified");
+            ColumnStrings.Add(ReportHeadersEnum.IssueBehavior, "mt.IssueBehavior");
+            ColumnStrings.Add(ReportHeadersEnum.Status, "mt.IssueBehavior");
+            ColumnStrings.Add(ReportHeadersEnum.SequentialCheckoutId, "tag.Tag");
+            ColumnStrings.Add(ReportHeadersEnum.ToolCertifiedPartNumber, "t.CertifiedPartNumber");
+            ColumnStrings.Add(ReportHeadersEnum.ToolItemsAffectedMax, "t.ItemsAffectedMax");
+            ColumnStrings.Add(ReportHeadersEnum.ToolItemsAffectedCount, "t.ItemsAffectedCount");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolPartNumber, "ParentPartNumber");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolDescription, "ParentDescription");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolCustomerID, "ParentCustomerID");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolSerialNumber, "ParentSerialNumber");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolDatabaseID, "ParentToolID");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolUser01New, "ParentUser01New");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolUser02New, "ParentUser02New");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolTag, "ParentTag");
+            ColumnStrings.Add(ReportHeadersEnum.ParentToolLocation, "ParentLocation");
+            ColumnStrings.Add(ReportHeadersEnum.PermanentAssignment, "COALESCE(t.Quantity, 0)");
+            ColumnStrings.Add(ReportHeadersEnum.ReservedQuantity, "COALESCE(itq.TotalIssuedQuantity, 0)");
+            ColumnStrings.Add(ReportHeadersEnum.MinimumQuantity, "COALESCE(t.Quantity - itq.AffectedIssuedQuantity, t.Quantity)");
+
+            // Master tool and its quantities
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolNameStd, "mt.ID");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolStdNo, "mt.PartNumber");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolNameFromArchive, "mt.Description");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolIssueBehavior, "mt.IssueBehavior");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolStockgroup, "mt.StockGroup");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolToolclass, "mt.ToolClass");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolTooltype, "mt.ToolType");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolStdStorePlace, "mt.StdStorePlace");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolWarhouseID, "mt.WarehouseID");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolWarhouseName, "mt.WarehouseName");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolPrice, "mt.Price");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolMinquant, "mt.MinQuantity");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolMaxquant, "mt.MaxQuantity");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolUnit, $"ct.{culture.TwoLetterISOLanguageName}");
+
+            // Maintenance (DeviceMaintenance joins no t or mt, so tool data comes through tm.ToolID)
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceStatus, $"ct.{culture.TwoLetterISOLanguageName}");
+            ColumnStrings.Add(ReportHeadersEnum.MaintTypeId, "mm.MaintenanceTypeID");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceScheduledDate, "tm.DueDate");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceLastCompletionDate, "tm.DateLastMaintenance");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceRecordID, "tm.ID");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceMasterPartNumber, "(SELECT m1.PartNumber FROM Tools t1 INNER JOIN MasterTools m1 ON m1.ID = t1.MasterToolID WHERE t1.ID = tm.ToolID)");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceMasterDescription, "(SELECT m1.Description FROM Tools t1 INNER JOIN MasterTools m1 ON m1.ID = t1.MasterToolID WHERE t1.ID = tm.ToolID)");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceToolSerialNumber, "(SELECT t1.SerialNumber FROM Tools t1 WHERE t1.ID = tm.ToolID)");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceToolLocationSet, "mm.SetsToolLocation");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceToolLocation, "mm.ToolLocationID");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceToolStatusSet, "mm.SetsToolStatus");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceToolStatus, "mm.ToolStatusID");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceOwnerSet, "mm.SetsOwner");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceLastCompletedBy, "tm.LastCompletedBy");
+            ColumnStrings.Add(ReportHeadersEnum.MaintenanceLastResult, "tm.LastResult");
+
+            // Tool status
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_HIGHEST_CONDITION, "t.HighestCondition");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_STATUSID, $"ct.{culture.TwoLetterISOLanguageName}");
+            ColumnStrings.Add(ReportHeadersEnum.StatusChangeType, "st.ID");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_STATUS_DATE_APPLIED, "ts.DateApplied");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_STATUS_TRAVELER, "ts.TravelerID");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_STATUS_FROM_STATION, "ts.FromLocationID");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_STATUS_TO_STATION, "ts.ToLocationID");
+
+            // Tools issued, tool usage, access summary
+            ColumnStrings.Add(ReportHeadersEnum.CheckoutTime, "it.IssuedTime");
+            ColumnStrings.Add(ReportHeadersEnum.CheckoutQty, "it.Quantity");
+            ColumnStrings.Add(ReportHeadersEnum.CheckoutUnit, $"ct.{culture.TwoLetterISOLanguageName}");
+            ColumnStrings.Add(ReportHeadersEnum.Storage, "stl.Name");
+            ColumnStrings.Add(ReportHeadersEnum.IssueLocation, "l.Name");
+            ColumnStrings.Add(ReportHeadersEnum.IssueGeneric, "lg.Name");
+            ColumnStrings.Add(ReportHeadersEnum.CheckoutGroupOrder, "(CASE WHEN hideIssuedTool.ToolID IS NULL THEN 0 ELSE 1 END)");
+            ColumnStrings.Add(ReportHeadersEnum.Date, "el.EventTime");
+            ColumnStrings.Add(ReportHeadersEnum.PartNumber, "mt.PartNumber");
+            ColumnStrings.Add(ReportHeadersEnum.Description, "mt.Description");
+            ColumnStrings.Add(ReportHeadersEnum.OnHand, "cnt.IssuedCount");
+            ColumnStrings.Add(ReportHeadersEnum.IssueUnit, $"ct.{culture.TwoLetterISOLanguageName}");
+            ColumnStrings.Add(ReportHeadersEnum.MasterToolID, "mt.ID");
+            ColumnStrings.Add(ReportHeadersEnum.DateTime, "el.EventTime");
+            ColumnStrings.Add(ReportHeadersEnum.EventCount, "access.cnt");
+
+            // Tool quantity monitors
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_QUANTITY_MONITOR_SUM_QUANTITY, "tqm_q.Quantity");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_QUANTITY_MONITOR_MIN, "tqm.Minimum");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_QUANTITY_MONITOR_MAX, "tqm.Maximum");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_QUANTITY_MONITOR_REORDER_POINT, "tqm.ReorderPoint");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_QUANTITY_MONITOR_REORDER_QUANTITY, "tqm.ReorderQuantity");
+            ColumnStrings.Add(ReportHeadersEnum.TOOL_ISSUE_UNIT, $"ct.{culture.TwoLetterISOLanguageName}");
+
+            // Tool inventory: deleted items, status list and group-by columns
+            ColumnStrings.Add(ReportHeadersEnum.DeleteItemsShow, "t.Deactivated");
+            ColumnStrings.Add(ReportHeadersEnum.StatusNames, "ts_Grp.StatusIdList");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByLocationName, "ln.thePath");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolNumber, "t.SerialNumber");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolDescription, "mt.Description");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolStatus, "(SELECT MIN(ts1.StatusID) FROM ToolStatus ts1 WHERE ts1.ToolID = t.ID)");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByEmployeeFirstName, "(SELECT FirstName FROM Employees WHERE ID = it.EmployeeID)");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByEmployeeLastName, "(SELECT LastName FROM Employees WHERE ID = it.EmployeeID)");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolMasterNumber, "mt.PartNumber");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolMasterDescription, "mt.Description");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolMasterFavoriteNumber, "mt.FavoriteNumber");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolMasterCategory, $"ct.{culture.TwoLetterISOLanguageName}");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolManufacturer, "mt.Manufacturer");
+            ColumnStrings.Add(ReportHeadersEnum.GroupByToolModel, "mt.Model");
+
+            // Event history
+            ColumnStrings.Add(ReportHeadersEnum.r001, "el.EventTime");
+            ColumnStrings.Add(ReportHeadersEnum.r002, $"ela.{culture.TwoLetterISOLanguageName}");
+            ColumnStrings.Add(ReportHeadersEnum.LogDetailsActionId, "el.ActionID");
+            ColumnStrings.Add(ReportHeadersEnum.r012, "el.WorkOrder");
+            ColumnStrings.Add(ReportHeadersEnum.r013, "psl.Name");
+            ColumnStrings.Add(ReportHeadersEnum.r014, "pdl.Name");
+            ColumnStrings.Add(ReportHeadersEnum.r015, "sl.Name");
+            ColumnStrings.Add(ReportHeadersEnum.r017, "pael.Name");
+            ColumnStrings.Add(ReportHeadersEnum.r025, "g.Name");
+            ColumnStrings.Add(ReportHeadersEnum.r027, "dl.Name");
+            ColumnStrings.Add(ReportHeadersEnum.r119, $"st_ct.{culture.TwoLetterISOLanguageName}");
+            ColumnStrings.Add(ReportHeadersEnum.LocationToGroupId, "pgl.Name");
+            ColumnStrings.Add(ReportHeadersEnum.CabinetShelfId, "el.Drawer");
+            ColumnStrings.Add(ReportHeadersEnum.ToolWeight, "el.ToolWeight");
+            ColumnStrings.Add(ReportHeadersEnum.EmployeesAffected, "el.EmployeesAffected");
+            ColumnStrings.Add(ReportHeadersEnum.ItemsAffected, "el.ItemsAffected");
+            ColumnStrings.Add(ReportHeadersEnum.NoteToLocationId, "el.NoteToLocationID");
+            ColumnStrings.Add(ReportHeadersEnum.EventText, "el.Data");
         }
     }
 }

@@ -187,6 +187,8 @@ namespace ToolControlReports.Nodes
 			switch (FilterColumn)
 			{
 				case ReportHeadersEnum.IssueBehavior:
+				case ReportHeadersEnum.Status:
+				case ReportHeadersEnum.MasterToolIssueBehavior:
 					{
 						var issueBehaviorConverter = TypeDescriptor.GetConverter(typeof(IssueBehavior));
 						retval = new List<ReportFilterItem>();
@@ -205,6 +207,14 @@ namespace ToolControlReports.Nodes
 				case ReportHeadersEnum.ChangedByName:
 				case ReportHeadersEnum.IssuedBy:
 				case ReportHeadersEnum.ReturnedToName:
+				case ReportHeadersEnum.EmployeeNumber:
+				case ReportHeadersEnum.AffectedEmployeeNumber:
+				case ReportHeadersEnum.ResponsibleTypeTkz:
+				case ReportHeadersEnum.TipDestResponsibleTypeTkz:
+				case ReportHeadersEnum.TIPOriginatorFullName:
+				case ReportHeadersEnum.TIPResponsibleFullName:
+				case ReportHeadersEnum.PersonalToolOwnerFullName:
+				case ReportHeadersEnum.TOOL_STATUS_TRAVELER:
 					{
 						List<WcfEmployee> employees;
 						using (var connection = DalFactory.GetDbConnection(dbConnectionString))
@@ -263,6 +273,7 @@ namespace ToolControlReports.Nodes
 				case ReportHeadersEnum.MaintOverdue:
 				case ReportHeadersEnum.HasCheckpoint:
 				case ReportHeadersEnum.IsReplaceable:
+				case ReportHeadersEnum.CheckoutGroupOrder:
 				{
 					// The ids 0 and 1 are the values the SQL condition compares against.
 					retval.Add(new ReportFilterItem { Id = 0, DisplayName = GUIStrings.False, });
@@ -270,6 +281,9 @@ namespace ToolControlReports.Nodes
 					break;
 				}
 				case ReportHeadersEnum.IssuedToCurrentLocationName:
+				case ReportHeadersEnum.LocationState:
+				case ReportHeadersEnum.TOOL_STATUS_FROM_STATION:
+				case ReportHeadersEnum.TOOL_STATUS_TO_STATION:
 				{
 					List<WcfLocation> locations;
 					using (var connection = DalFactory.GetDbConnection(dbConnectionString))
@@ -441,6 +455,20 @@ namespace ToolControlReports.Nodes
 				case ReportHeadersEnum.ChangeType:
 				case ReportHeadersEnum.CurrentState:
 					return ReportHeadersEnum.StatusChangeType;
+				case ReportHeadersEnum.EmployeeNumber:
+					return ReportHeadersEnum.EmployeeID;
+				case ReportHeadersEnum.AffectedEmployeeNumber:
+					return ReportHeadersEnum.AffectedEmployeeID;
+				case ReportHeadersEnum.ResponsibleTypeTkz:
+					return ReportHeadersEnum.ResponsibleEmployeeID;
+				case ReportHeadersEnum.TipDestResponsibleTypeTkz:
+					return ReportHeadersEnum.TipDestEmployeeID;
+				case ReportHeadersEnum.TIPOriginatorFullName:
+					return ReportHeadersEnum.TipOriginatorEmployeeID;
+				case ReportHeadersEnum.TIPResponsibleFullName:
+					return ReportHeadersEnum.TipResponsibleEmployeeID;
+				case ReportHeadersEnum.PersonalToolOwnerFullName:
+					return ReportHeadersEnum.PersonalToolOwnerID;
 				default:
 					return displayColumnName;
 			}
