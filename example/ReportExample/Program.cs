@@ -1,6 +1,7 @@
 using System;
 using System.Data.Common;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using ToolControlDatabase;
 using ToolControlDatabase.Getters;
@@ -13,7 +14,7 @@ namespace ReportExample
 {
     /// <summary>
     /// Runs one report's default layout against a SQLite database, prints its rows and exports it:
-    /// ReportExample.exe plant.db ToolsIssuedReport Pdf out/tools-issued.pdf
+    /// ReportExample.exe plant.db ToolsIssuedReport Pdf out/tools-issued
     /// </summary>
     static class Program
     {
@@ -58,8 +59,10 @@ namespace ReportExample
             }
             var sectionReport = ReportFactory.CreateStandardSectionReport(report, headers, rows, new CultureInfo(request.Culture),
                 TimeZoneInfo.FindSystemTimeZoneById(request.TimeZoneString), location);
-            ReportFactory.ExportReport(sectionReport, exportType, args[3], false);
-            Console.WriteLine("written: " + args[3]);
+            // An output path without extension gets the export type's own (.pdf, .xlsx, ...).
+            bool addExtension = !Path.HasExtension(args[3]);
+            string extension = ReportFactory.ExportReport(sectionReport, exportType, args[3], addExtension);
+            Console.WriteLine("written: " + args[3] + (addExtension ? extension : ""));
             return 0;
         }
     }
