@@ -59,8 +59,10 @@ namespace ToolControlReports.Tests
         {
             var root = Tree(out var first, out var middle, out var last);
 
-            first.MoveUpCommand.Execute(null);
-            last.MoveDownCommand.Execute(null);
+            // The commands run as background tasks in no fixed order, so the moves at the ends run directly first.
+            first.MoveUpExecute();
+            last.MoveDownExecute();
+            Assert.True(root.Children.SequenceEqual(new[] { first, middle, last }));
             middle.MoveUpCommand.Execute(null);
             Assert.True(Eventually(() => root.Children.SequenceEqual(new[] { middle, first, last })));
 
