@@ -15,9 +15,9 @@ namespace ToolControlReports.Tests
         public ReportFilterTests(Plant plant) => this.plant = plant;
 
         /// <summary>Runs the report at the root with the column selected and its filter set; returns the values of the result column, sorted.</summary>
-        string Run(ReportTypes type, ReportHeadersEnum column, Action<ReportFilterInfo> setFilter, ReportHeadersEnum result, int location = Plant.Root)
+        string Run(ReportTypes type, ReportHeadersEnum column, Action<ReportFilterInfo> setFilter, ReportHeadersEnum result, Plant db = null)
         {
-            var request = plant.Request(type, location);
+            var request = (db ?? plant).Request(type);
             var report = ReportFactory.CreateReport(request);
             var node = Plant.Leaf(report, column);
             node.ColumnSelected = true;
@@ -52,13 +52,23 @@ namespace ToolControlReports.Tests
         }
 
         [Theory]
-        // Without time the limit is the start of the day, so yesterday's issue counts as within the last day.
         [InlineData(ReportDateTimeIntervals.Days, "1", "DB2001,GL3001")]
         [InlineData(ReportDateTimeIntervals.OlderThanDays, "10", "TW1002")]
         public void DateFilterKeepsTheLastDaysOrThoseBefore(ReportDateTimeIntervals interval, string days, string serials)
         {
             Assert.Equal(serials, Run(ReportTypes.ToolsIssuedReport, ReportHeadersEnum.CheckoutTime,
                 f => { ((ReportDateTimeFilter)f).ReportInterval = (int)interval; ((ReportDateTimeFilter)f).Days = days; }, ReportHeadersEnum.SerialNumber));
+        }
+
+        [Fact]
+        public void DateFilterWithoutTimeStartsAtMidnight()
+        {
+            using (var db = new Plant())
+            {
+                db.Exec("INSERT INTO IssuedTools (ID, ToolID, EmployeeID, LocationID, IssuedTime, Quantity, IssueBehavior) VALUES (5, 5, 1, 5, datetime('now', '-1 days', 'start of day'), 1, 0)");
+                Assert.Contains("SK5001", Run(ReportTypes.ToolsIssuedReport, ReportHeadersEnum.CheckoutTime,
+                    f => ((ReportDateTimeFilter)f).Days = "1", ReportHeadersEnum.SerialNumber, db));
+            }
         }
 
         [Theory]
