@@ -7,7 +7,7 @@ namespace ToolControlReports
 	/// <summary>
 	/// This class is used convert UTC date times into date times for display in reports
 	/// </summary>
-	[DataContract(Namespace = "")]
+	[DataContract]
 	public class DateTimeReportDataConverter : IConvertReportData
 	{
 		[DataMember]

@@ -6,7 +6,7 @@ using ToolControlSystem.Enums;
 
 namespace ToolControlReports
 {
-    [DataContract(Namespace = "")]
+    [DataContract]
     public class IssueBehaviorReportDataConverter : IConvertReportData
     {
         private TypeConverter mIssueBehaviorConverter;

@@ -4,7 +4,7 @@ using GrapeCityInterface;
 
 namespace ToolControlReports
 {
-	[DataContract(Namespace = "")]
+	[DataContract]
 	public class StringReportDataConverter : IConvertReportData
 	{
 		/// <summary>

@@ -45,7 +45,7 @@ namespace ToolControlReports.Tests
         static AbstractReport Load(WcfReportRequestData request) =>
             ReportFactory.CreateReport(request, AbstractReport.DataContractDeserializeReportNodes(request.ReportXmlString));
 
-        [Fact(Skip = "Fault: columns loaded from XML have no DbConvertReportData (the converters' DataContract Namespace \"\"), so the rows' conversion throws NullReferenceException")]
+        [Fact]
         public void SavedLayoutRunsFromItsXml()
         {
             var request = SavedLayout(plant);
