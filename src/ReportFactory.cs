@@ -393,7 +393,7 @@ namespace ToolControlReports
             {
                 if (!reportNodeChildrenList.Any(x => x.IsEquivalentNode(node)))
                 {
-                    node.ColumnSelected = false;
+                    Unselect(node);
                     trimmedNodesToMerge.Add(node);
                 }
                 else if (node.Children.Count > 0)
@@ -411,6 +411,18 @@ namespace ToolControlReports
                 var reportChildNode = reportNodeChildrenList.First(x => x.ColumnHeader == node.ColumnHeader);
                 CompareNodes(reportChildNode, node);
             });
+        }
+
+        /// <summary>
+        /// Unselects the node and every column below it.
+        /// </summary>
+        private static void Unselect(ReportTreeNode node)
+        {
+            node.ColumnSelected = false;
+            foreach (var child in node.Children)
+            {
+                Unselect(child);
+            }
         }
 
         private static void UpdateNodes(WcfReportRequestData request, ReportTreeNode rootNode)

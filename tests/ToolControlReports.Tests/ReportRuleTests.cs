@@ -93,12 +93,12 @@ namespace ToolControlReports.Tests
             Assert.Contains("TW-100", Plant.Column(report, rows, ReportHeadersEnum.MasterToolStdNo));
         }
 
-        [Fact(Skip = "Fault: ReportFactory.CompareNodes unselects a merged group node but not its columns, so the group's preselected columns come back selected")]
+        [Fact]
         public void ColumnsOfAGroupMissingFromTheSavedTreeComeBackUnselected()
         {
             var report = LegacyMasterToolReport(out _);
 
-            Assert.Equal(new[] { ReportHeadersEnum.MasterToolStdNo }, report.GetReportHeaders(true, false, out _).Select(h => h.Name));
+            Assert.Equal("MasterToolStdNo", string.Join(",", report.GetReportHeaders(true, false, out _).Select(h => h.Name)));
         }
     }
 }
