@@ -61,6 +61,7 @@ namespace ReportExample
                 TimeZoneInfo.FindSystemTimeZoneById(request.TimeZoneString), location);
             // An output path without extension gets the export type's own (.pdf, .xlsx, ...).
             bool addExtension = !Path.HasExtension(args[3]);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(args[3])));
             string extension = ReportFactory.ExportReport(sectionReport, exportType, args[3], addExtension);
             Console.WriteLine("written: " + args[3] + (addExtension ? extension : ""));
             return 0;
