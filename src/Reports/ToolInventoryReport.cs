@@ -68,9 +68,8 @@ namespace ToolControlReports.Reports
 
         protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> c)
         {
-            // The trailing LEFT JOIN to IssuedTools yields one row per issue record, so a tool
-            // issued several times appears several times; the itq subquery already provides
-            // aggregated totals.
+            // The trailing LEFT JOIN to IssuedTools takes only a tool's latest issue record, so a
+            // tool issued several times keeps one row; the itq subquery provides the totals.
             return $@" 
                             INNER JOIN MasterTools AS mt ON t.MasterToolID = mt.ID
                             INNER JOIN Locations AS tl ON t.HomeLocationID = tl.ID
@@ -101,7 +100,7 @@ namespace ToolControlReports.Reports
                             ) AS parent ON t.ID = ChildId
                             {GetToolStatusesJoinClause()}
                             
-                            LEFT JOIN IssuedTools AS it ON (t.ID = it.ToolId)
+                            LEFT JOIN IssuedTools AS it ON (t.ID = it.ToolId AND it.ID = (SELECT MAX(it1.ID) FROM IssuedTools AS it1 WHERE it1.ToolID = t.ID))
                         ";
         }
 

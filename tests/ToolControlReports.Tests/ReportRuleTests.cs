@@ -35,6 +35,16 @@ namespace ToolControlReports.Tests
         }
 
         [Fact]
+        public void ToolInventoryListsAToolIssuedTwiceOnce()
+        {
+            using (var db = new Plant())
+            {
+                db.Exec("INSERT INTO IssuedTools (ID, ToolID, EmployeeID, LocationID, IssuedTime, Quantity, IssueBehavior) VALUES (5, 3, 1, 6, datetime('now'), 3, 1)");
+                Assert.Single(Run(ReportTypes.ToolInventoryReport, Plant.North, r => { }, ReportHeadersEnum.SerialNumber, db), "DB2001");
+            }
+        }
+
+        [Fact]
         public void ToolsIssuedListsAToolIssuedInTheSubtreeThoughHomedElsewhere()
         {
             using (var db = new Plant())
