@@ -121,7 +121,7 @@ namespace ToolControlReports.Reports
                             @"
     SELECT 
         ToolID,
-        GROUP_CONCAT(ts.StatusID, "","") as StatusIdList 
+        GROUP_CONCAT(ts.StatusID SEPARATOR "","") as StatusIdList 
     FROM ToolStatus ts
     GROUP BY ts.ToolID
 ";
