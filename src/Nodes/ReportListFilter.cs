@@ -350,7 +350,7 @@ namespace ToolControlReports.Nodes
 			{
 				//The ListBox has a list of items and a list of selected items.
 				//If the item doesn't exist in the selected items list, add it to that list.
-				if (!SelectedItems.Contains(item))
+				if (!SelectedItems.Any(selected => selected.Id == item.Id))
 				{
 					SelectedItems.Add(item);
 					BaseThreadHelper.RefreshOnUIThread(ListSelectedItems, true);
@@ -372,7 +372,7 @@ namespace ToolControlReports.Nodes
 		/// </summary>
 		public void ToggleItem(ReportFilterItem item, bool invokeCallback)
 		{
-			if (!SelectedItems.Contains(item))
+			if (!SelectedItems.Any(selected => selected.Id == item.Id))
 			{
 				SelectedItems.Add(item);
 				BaseThreadHelper.RefreshOnUIThread(ListSelectedItems, true);

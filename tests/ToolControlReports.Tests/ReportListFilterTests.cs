@@ -22,9 +22,12 @@ namespace ToolControlReports.Tests
 
             filter.ToggleItem(bulk, true);
             filter.ToggleItem(bulk, true);
+            // Refreshed as a loaded layout is: new items, the selection kept.
+            filter.RefreshSelectedItemsList(null);
+            filter.ToggleItem(filter.Items.First(i => i.DisplayName == "Bulk"), true);
 
             Assert.Equal(new[] { bulk }, filter.SelectedItems);
-            Assert.Equal(new[] { true, true }, reported);
+            Assert.Equal(new[] { true, true, true }, reported);
             Assert.Equal("Status = Bulk", filter.GetFilterByString("Status"));
         }
 
