@@ -27,6 +27,8 @@ namespace ToolControlReports.Nodes
 	{
 		#region Backing Fields
 		OneShotTimer mFilterDelayTimer;
+		// Static, since deserialization runs no field initializers before it sets FilterText.
+		static readonly object sFilterDelayTimerLock = new object();
 		ObservableCollectionRange<ReportFilterItem> mItems;
 		ICollectionView mListItems;
 		ObservableCollectionRange<ReportFilterItem> mSelectedItems;
@@ -101,11 +103,14 @@ namespace ToolControlReports.Nodes
 				mFilterText = value;
 				OnPropertyChanged();
 				// Each keystroke restarts the 1000 ms one-shot timer, so the list refreshes only
-				// after typing pauses.
-				if (mFilterDelayTimer == null)
-					mFilterDelayTimer = new OneShotTimer(OnFilterDelayTimerExpired, 1000);
-				mFilterDelayTimer.Start();
-				
+				// after typing pauses. The lock keeps the expiring timer from being disposed
+				// between the check and the Start, whichever thread sets the text.
+				lock (sFilterDelayTimerLock)
+				{
+					if (mFilterDelayTimer == null)
+						mFilterDelayTimer = new OneShotTimer(OnFilterDelayTimerExpired, 1000);
+					mFilterDelayTimer.Start();
+				}
 			}
 		}
 
@@ -141,9 +146,13 @@ namespace ToolControlReports.Nodes
 		void OnFilterDelayTimerExpired()
 		{
 			// The timer is disposed in its own callback and the field is cleared, so the next
-			// FilterText set creates a fresh one.
-			mFilterDelayTimer.Dispose();
-			mFilterDelayTimer = null;
+			// FilterText set creates a fresh one. A text set meanwhile is still shown by the
+			// refresh below.
+			lock (sFilterDelayTimerLock)
+			{
+				mFilterDelayTimer.Dispose();
+				mFilterDelayTimer = null;
+			}
 			
 			var icv = ListItems;
 			if (icv == null)
