@@ -265,10 +265,12 @@ namespace ToolControlReports
         private static float[] GetTextWidths(int fontSize, List<string[]> texts, float[] startingMaxWidths = null)
         {
             // OK to use System.Windows.Forms classes here, just for size calc.
-            var g = new System.Windows.Forms.Label().CreateGraphics();
+            using var label = new System.Windows.Forms.Label();
+            using var g = label.CreateGraphics();
 
             g.PageUnit = GraphicsUnit.Pixel;
-            Font theFont = new Font(new FontFamily("Segoe UI"), fontSize, FontStyle.Bold, GraphicsUnit.Pixel);
+            using var fontFamily = new FontFamily("Segoe UI");
+            using Font theFont = new Font(fontFamily, fontSize, FontStyle.Bold, GraphicsUnit.Pixel);
             var maxWidths = startingMaxWidths ?? new float[texts[0].Length];
             texts.ForEach(row =>
             {
