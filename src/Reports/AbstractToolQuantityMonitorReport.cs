@@ -58,8 +58,8 @@ namespace ToolControlReports.Reports
 		{
 			// Named differently from the where parameter so both can sit in the same parameter
 			// list without a duplicate name.
-			string YOUR_LOCATION_VARIABLE_NAME = "@join_currentlocationid";
-			parameters.Add(DalFactory.GetDbParameter(YOUR_LOCATION_VARIABLE_NAME, SqlDbType.Int, mRequest.CurrentLocationId));
+			string locParamName = "@join_currentlocationid";
+			parameters.Add(DalFactory.GetDbParameter(locParamName, SqlDbType.Int, mRequest.CurrentLocationId));
             // The CROSS APPLY sums active tool quantities homed at the monitor's location or
             // anywhere beneath it, and gives 0 when there are none, so a monitor with no tools
             // still compares against 0. The ln join builds each location's path by joining
@@ -95,7 +95,7 @@ INNER JOIN
 						FOR XML PATH('')), 1, 1, ''), loc.Name) as thePath
 	FROM Locations as loc
 		INNER JOIN LocationsClosure as tree on tree.Descendant = loc.ID
-	WHERE tree.Ancestor = {YOUR_LOCATION_VARIABLE_NAME}
+	WHERE tree.Ancestor = {locParamName}
 	GROUP BY tree.Descendant, loc.Name
 ) AS ln ON ln.ID = tqm.LocationId
 
@@ -115,8 +115,8 @@ LEFT JOIN Tags as mastertag ON mt.ID = mastertag.MasterToolID
 		/// </summary>
 		protected override IEnumerable<string> BuildWhereList(List<ReportHeader> headers, List<DbParameter> parameters)
 		{
-			string YOUR_LOCATION_VARIABLE_NAME = "@where_currentlocationid";
-			parameters.Add(DalFactory.GetDbParameter(YOUR_LOCATION_VARIABLE_NAME, SqlDbType.Int, mRequest.CurrentLocationId));
+			string locParamName = "@where_currentlocationid";
+			parameters.Add(DalFactory.GetDbParameter(locParamName, SqlDbType.Int, mRequest.CurrentLocationId));
 			return new List<string>
 			{
 				$@"
@@ -124,7 +124,7 @@ LEFT JOIN Tags as mastertag ON mt.ID = mastertag.MasterToolID
                       (
                         Select Descendant
                         FROM LocationsClosure tree
-                        WHERE tree.Ancestor = {YOUR_LOCATION_VARIABLE_NAME}
+                        WHERE tree.Ancestor = {locParamName}
                       )",                                 //ApplyPermissions
 				mIsTargetReorder ?
 					"tqm.ReorderPoint >= tqm_q.Quantity"

@@ -125,8 +125,8 @@ namespace ToolControlReports.Reports
         /// </summary>
         protected override IEnumerable<string> BuildWhereList(List<ReportHeader> headers, List<DbParameter> parameters)
         {
-            string YOUR_LOCATION_VARIABLE_NAME = "@where_currentlocationid";
-            parameters.Add(DalFactory.GetDbParameter(YOUR_LOCATION_VARIABLE_NAME, SqlDbType.Int, mRequest.CurrentLocationId));
+            string locParamName = "@where_currentlocationid";
+            parameters.Add(DalFactory.GetDbParameter(locParamName, SqlDbType.Int, mRequest.CurrentLocationId));
             var conditions =  new List<string>
             {
                 $@"
@@ -135,7 +135,7 @@ namespace ToolControlReports.Reports
                             (
                                 SELECT Descendant
                                 FROM LocationsClosure tree
-                                WHERE tree.Ancestor = {YOUR_LOCATION_VARIABLE_NAME}
+                                WHERE tree.Ancestor = {locParamName}
                             )
 
                             OR
@@ -144,7 +144,7 @@ namespace ToolControlReports.Reports
                             (
                                 SELECT Descendant
                                 FROM LocationsClosure tree
-                                WHERE tree.Ancestor = {YOUR_LOCATION_VARIABLE_NAME}
+                                WHERE tree.Ancestor = {locParamName}
                             )
                         )",
                 "st.ID IS NOT NULL"
