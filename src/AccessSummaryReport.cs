@@ -110,7 +110,7 @@ namespace ToolControlReports
         /// A location with several contacts yields one row per contact, so counts repeat across
         /// those rows. Devices with no contact still appear because of the LEFT JOIN.
         /// </summary>
-        protected override string GetQueryTableJoinsClause(List<DbParameter> c)
+        protected override string GetQueryTableJoinsClause(List<DbParameter> parameters)
         {
             return @" 
             INNER JOIN Employees AS e ON access.EmployeeID = e.ID

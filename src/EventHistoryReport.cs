@@ -79,7 +79,7 @@ namespace ToolControlReports
             }
         }
 
-        protected override string GetQueryFromClause(List<DbParameter> c)
+        protected override string GetQueryFromClause(List<DbParameter> parameters)
         {
             return "EventLog AS el";
         }

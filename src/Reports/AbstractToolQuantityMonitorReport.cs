@@ -49,7 +49,7 @@ namespace ToolControlReports.Reports
 		/// The alias tqm is what the joins and where list refer to, so it must not change on its
 		/// own.
 		/// </summary>
-		protected override string GetQueryFromClause(List<DbParameter> c)
+		protected override string GetQueryFromClause(List<DbParameter> parameters)
 		{
 			return @"ToolQuantityMonitors tqm";
 		}

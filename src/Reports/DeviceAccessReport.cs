@@ -46,13 +46,13 @@ namespace ToolControlReports.Reports
             }
         }
 
-        protected override string GetQueryFromClause(List<System.Data.Common.DbParameter> c)
+        protected override string GetQueryFromClause(List<System.Data.Common.DbParameter> parameters)
         {
             return "Devices d";
         }
 
 
-        protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> c)
+        protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> parameters)
         {
             // Access is inherited: an employee or group profile on any ancestor location applies
             // to every descendant, so both branches join the closure table on Ancestor and are

@@ -50,12 +50,12 @@ namespace ToolControlReports.Reports
                   );
             }
         }
-        protected override string GetQueryFromClause(List<System.Data.Common.DbParameter> c)
+        protected override string GetQueryFromClause(List<System.Data.Common.DbParameter> parameters)
         {
             return "Devices d";
         }
 
-        protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> c)
+        protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> parameters)
         {
             // The inner joins mean a device without a tool, or without any maintenance record,
             // produces no row at all. A device with several maintenance records gives one row per

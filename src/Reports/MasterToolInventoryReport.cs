@@ -56,7 +56,7 @@ namespace ToolControlReports.Reports
             
         }
 
-        protected override string GetQueryFromClause(List<System.Data.Common.DbParameter> c)
+        protected override string GetQueryFromClause(List<System.Data.Common.DbParameter> parameters)
         {
             return "MasterTools AS mt";
         }

@@ -66,7 +66,7 @@ namespace ToolControlReports.Reports
             return "Tools AS t";
         }
 
-        protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> c)
+        protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> parameters)
         {
             // The trailing LEFT JOIN to IssuedTools takes only a tool's latest issue record, so a
             // tool issued several times keeps one row; the itq subquery provides the totals.

@@ -40,12 +40,12 @@ namespace ToolControlReports.Reports
                         };
             }
         }
-        protected override string GetQueryFromClause(List<System.Data.Common.DbParameter> c)
+        protected override string GetQueryFromClause(List<System.Data.Common.DbParameter> parameters)
         {
             return "Tools AS t";
         }
 
-        protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> c)
+        protected override string GetQueryTableJoinsClause(List<System.Data.Common.DbParameter> parameters)
         {
             // Inner joins to maintenance tables drop tools that have no maintenance record and
             // give one row per record. Device joins stay LEFT because a tool need not be in a

@@ -56,7 +56,7 @@ namespace ToolControlReports.Reports
         }
         #endregion
         
-        protected override string GetQueryFromClause(List<DbParameter> c)
+        protected override string GetQueryFromClause(List<DbParameter> parameters)
         {
             return "ToolStatus AS ts";
         }
@@ -66,7 +66,7 @@ namespace ToolControlReports.Reports
         /// is not reported. The home location is also required. Tag and contact joins can repeat a
         /// status row.
         /// </summary>
-        protected override string GetQueryTableJoinsClause(List<DbParameter> c)
+        protected override string GetQueryTableJoinsClause(List<DbParameter> parameters)
         {
             return $@" 
                             INNER JOIN Tools AS t ON ts.ToolID = t.ID

@@ -103,7 +103,7 @@ namespace ToolControlReports.Reports
         /// The alias mt is referenced by the joins, the order-by list and the derived table's ON
         /// clause, so it must stay in step with them.
         /// </summary>
-        protected override string GetQueryFromClause(List<DbParameter> c)
+        protected override string GetQueryFromClause(List<DbParameter> parameters)
         {
             return @"MasterTools AS mt";
         }

@@ -64,7 +64,7 @@ namespace ToolControlReports.Reports
 
         #region Methods
 
-        protected override string GetQueryFromClause(List<DbParameter> c)
+        protected override string GetQueryFromClause(List<DbParameter> parameters)
         {
             return @"ToolsInProcess tip";
         }
@@ -77,7 +77,7 @@ namespace ToolControlReports.Reports
         /// missing any of them is dropped. Tag, contact and status joins can repeat a row once per
         /// match.
         /// </summary>
-        protected override string GetQueryTableJoinsClause(List<DbParameter> c)
+        protected override string GetQueryTableJoinsClause(List<DbParameter> parameters)
         {
             return $@"
                 LEFT JOIN Tools t ON t.ID = tip.ToolID
