@@ -36,10 +36,9 @@ namespace ToolControlReports
             else
             {
                 // build default filters
-                var locationNode = new ReportDateTimeFilter(false, true) { ReportInterval = 1, Days = 7.ToString() };
-                // Default date filter of seven days, with interval 1. Although the variable is
-                // called locationNode, it is the date-time filter node.
-                var dateTimeNode = new ReportTreeNode(RootNode, ReportHeadersEnum.DateTime, true, 1.6f, locationNode, false, null, true, null, true, null, false, true);
+                var dateTimeFilter = new ReportDateTimeFilter(false, true) { ReportInterval = (int) ReportDateTimeIntervals.Days, Days = 7.ToString() };
+                // Default date filter of the last seven days.
+                var dateTimeNode = new ReportTreeNode(RootNode, ReportHeadersEnum.DateTime, true, 1.6f, dateTimeFilter, false, null, true, null, true, null, false, true);
                 var locationRollupNode = new DeviceLocationNode(RootNode, true, null, request);
                 // First throws unless DeviceLocationNode creates a LocationContactPerson child.
                 locationRollupNode.Children.First(x => x.ColumnHeader == ReportHeadersEnum.LocationContactPerson).ColumnSelected = true;
@@ -102,7 +101,7 @@ namespace ToolControlReports
                     tree.Descendant = el.LocationSourceID
                     )
                   )
-            AND (el.ActionId = {2099}) {filterString}
+            AND (el.ActionId = {(int) ActionType.DeviceAccess}) {filterString}
             GROUP BY el.LocationSourceID, el.EmployeeID) access";
         }
 

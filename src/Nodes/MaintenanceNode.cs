@@ -51,7 +51,7 @@ namespace ToolControlReports.Nodes
                 new(parent: this, column: ReportHeadersEnum.MaintenanceToolStatusSet, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
                 new(parent: this, column: ReportHeadersEnum.MaintenanceToolStatus, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
                 new(parent: this, column: ReportHeadersEnum.MaintenanceOwnerSet, isSelected: false, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
-                new(parent: this, column: ReportHeadersEnum.MaintenanceLastCompletionDate, isSelected: true, width: 1.0f, filterInfo: new ReportDateTimeFilter(true, false){ReportInterval = 2, Days = 30.ToString()}, usableInReport: true, preSelectFilter: true),
+                new(parent: this, column: ReportHeadersEnum.MaintenanceLastCompletionDate, isSelected: true, width: 1.0f, filterInfo: new ReportDateTimeFilter(true, false){ReportInterval = (int) ReportDateTimeIntervals.OlderThanDays, Days = 30.ToString()}, usableInReport: true, preSelectFilter: true),
                 new(parent: this, column: ReportHeadersEnum.MaintenanceLastCompletedBy, isSelected: true, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
                 new(parent: this, column: ReportHeadersEnum.MaintenanceLastResult, isSelected: true, width: 1.0f, filterInfo: new ReportIntFilter(), usableInReport: true),
             };

@@ -43,7 +43,7 @@ namespace ToolControlReports.Reports
                         1.6f,
                         new ReportDateTimeFilter(containTime: false, hourIntervals: true)
                         {
-                            ReportInterval = 1,
+                            ReportInterval = (int) ReportDateTimeIntervals.Days,
                             Days = 7.ToString()
                         },
                         false,
