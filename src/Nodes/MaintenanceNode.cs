@@ -29,8 +29,8 @@ namespace ToolControlReports.Nodes
             null,
             true)
         {
-            // The last completion date defaults to interval 2 with 30 days, and it alone keeps its
-            // hash code.
+            // The last completion date defaults to more than 30 days ago, and it alone starts with
+            // its filter selected.
             Children = new ObservableCollectionRange<ReportTreeNode>
             {
                 new(
