@@ -31,49 +31,48 @@ namespace ToolControlReports
             AbstractReport templateReport = null;
             var converter = TypeDescriptor.GetConverter(typeof(ReportTypes));
             // True when no saved tree was passed, meaning the report builds its own default tree.
-            // Despite the name, a true value means rootNode is not used.
-            bool useRootNode = rootNode == null;
+            bool buildsDefaultTree = rootNode == null;
             AbstractReport report;
             switch (request.ReportType)
             {
                 case ReportTypes.AccessSummaryReport:
                     report = new AccessSummaryReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new AccessSummaryReport(request, null);
                     }
                     break;
                 case ReportTypes.DeviceAccessReport:
                     report = new DeviceAccessReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new DeviceAccessReport(request, null);
                     }
                     break;
                 case ReportTypes.DeviceMaintenanceReport:
                     report = new DeviceMaintenanceReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new DeviceMaintenanceReport(request, null);
                     }
                     break;
                 case ReportTypes.EventHistoryReport:
                     report = new EventHistoryReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new EventHistoryReport(request, null);
                     }
                     break;
                 case ReportTypes.MasterToolInventoryReport:
                     report = new MasterToolInventoryReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new MasterToolInventoryReport(request, null);
                     }
                     break;
                 case ReportTypes.ToolInventoryReport:
                     report = new ToolInventoryReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new ToolInventoryReport(request, null);
                     }
@@ -81,49 +80,49 @@ namespace ToolControlReports
                     break;
                 case ReportTypes.ToolMaintenanceReport:
                     report = new ToolMaintenanceReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new ToolMaintenanceReport(request, null);
                     }
                     break;
                 case ReportTypes.ToolStatusReport:
                     report = new ToolStatusReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new ToolStatusReport(request, null);
                     }
                     break;
                 case ReportTypes.ToolUsageReport:
                     report = new ToolUsageReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new ToolUsageReport(request, null);
                     }
                     break;
                 case ReportTypes.ToolsIssuedReport:
                     report = new ToolsIssuedReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new ToolsIssuedReport(request, null);
                     }
                     break;
                 case ReportTypes.ToolQuantityMonitorRestockReport:
                     report = new ToolQuantityMonitorRestockReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new ToolQuantityMonitorRestockReport(request, null);
                     }
                     break;
                 case ReportTypes.ToolQuantityMonitorReorderReport:
                     report = new ToolQuantityMonitorReorderReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new ToolQuantityMonitorReorderReport(request, null);
                     }
                     break;
                 case ReportTypes.ToolsInProcessReport:
                     report = new ToolsInProcessReport(request, rootNode);
-                    if (!useRootNode)
+                    if (!buildsDefaultTree)
                     {
                         templateReport = new ToolsInProcessReport(request, null);
                     }
@@ -143,7 +142,7 @@ namespace ToolControlReports
                 // that already holds the newer columns.
                 ForwardCompatibalizeNodes(request, report, templateReport);
             }
-            if (!useRootNode)
+            if (!buildsDefaultTree)
             {
                 // Restoring only applies to a tree deserialized from the request; a default-built
                 // tree has nothing saved to restore.
