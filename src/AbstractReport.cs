@@ -513,7 +513,7 @@ namespace ToolControlReports
 
             ColumnStrings.Add(ReportHeadersEnum.GroupedTipStatusList, "ts_Grp.StatusIdList");
 
-            ColumnStrings.Add(ReportHeadersEnum.ToolStatusGroupingListString, string.Format("{0}", 0));
+            ColumnStrings.Add(ReportHeadersEnum.ToolStatusGroupingListString, "0");
 
             // Employee, affected employee and device contact columns of the report trees
             ColumnStrings.Add(ReportHeadersEnum.EmployeeNumber, "e.CustomerID");

@@ -15,8 +15,7 @@ namespace ToolControlReports
 
 		public string ConvertReportData(object data, TimeZoneInfo timeZone)
 		{
-			DateTime dateTime;
-			dateTime = System.Convert.ToDateTime(data);
+			DateTime dateTime = Convert.ToDateTime(data);
 
 			// Date-only values are shown without a time-zone shift, so a stored date never moves
 			// to the previous or next day.

@@ -136,7 +136,7 @@ namespace ToolControlReports
             {
                 // The display name is the enum value converted in the UI culture, not the request
                 // culture.
-                report.Name = (string)converter.ConvertToString(null, CultureInfo.CurrentUICulture, request.ReportType);
+                report.Name = converter.ConvertToString(null, CultureInfo.CurrentUICulture, request.ReportType);
                 // Merging template columns and marking hotlink columns happens before saved data
                 // is restored below. That way the restored selections and filters land on a tree
                 // that already holds the newer columns.
@@ -316,7 +316,7 @@ namespace ToolControlReports
             }
             new ExcelExporter(reportData.ReportTitle,
                 new List<string>() {reportData.FilteredByFormatted, reportData.RunTimeFormatted},
-                visibleHeaders.Select((vh, idx) => (vh.Item1.GetLocalizedName(), maxWidths[idx] * 1.5)).ToList(),
+                visibleHeaders.Select((vh, idx) => (vh.h.GetLocalizedName(), maxWidths[idx] * 1.5)).ToList(),
                 data).Execute(filename, openFile);
 
         }

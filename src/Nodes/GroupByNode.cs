@@ -38,7 +38,7 @@ namespace ToolControlReports.Nodes
             {
                 // Any header not marked as a group-by header stops construction, and the exception
                 // message lists every offending header.
-                if (headers.Any(h => !h.IsGroupByHeader()) == true)
+                if (headers.Any(h => !h.IsGroupByHeader()))
                 {
                     throw new NotImplementedException(string.Join(", ", headers.Where(h => !h.IsGroupByHeader())));
                 }

@@ -36,7 +36,6 @@ namespace ToolControlReports.Reports
                 RootNode = rootNode;
             else
             {
-                ReportTreeNode root = RootNode;
                 ObservableCollectionRange<ReportTreeNode> nodes = new ObservableCollectionRange<ReportTreeNode>();
                 nodes.Add(new ReportTreeNode(RootNode, ReportHeadersEnum.TIP_ID, true, 1f,
                     new ReportListFilter(ReportHeadersEnum.TIP_ID, request)));
@@ -53,7 +52,7 @@ namespace ToolControlReports.Reports
                 nodes.Add(new TipLocationNode(RootNode, true, null, request));
                 nodes.Add(new TipDestEmployeeNode(RootNode, true, null, request));
                 nodes.Add(new TipDestLocationNode(RootNode, true, null, request));
-                root.Children = nodes;
+                RootNode.Children = nodes;
             }
         }
 
