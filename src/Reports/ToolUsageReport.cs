@@ -113,19 +113,19 @@ namespace ToolControlReports.Reports
             // The Date filter text is placed inside the EventLog join condition rather than the
             // WHERE clause, so it limits which issue events are counted without dropping tools
             // that had none.
-            string location = RootNode.Children.First(x => x.ColumnHeader == ReportHeadersEnum.Date)?.GetSqlFilterStringDirectly(ColumnStrings) ?? string.Empty;
+            string dateFilter = RootNode.Children.First(x => x.ColumnHeader == ReportHeadersEnum.Date).GetSqlFilterStringDirectly(ColumnStrings) ?? string.Empty;
 
             // An empty filter adds nothing; otherwise it is chained onto the join condition with
             // AND.
-            if (!string.IsNullOrEmpty(location))
+            if (!string.IsNullOrEmpty(dateFilter))
             {
-                location = "AND " + location;
+                dateFilter = "AND " + dateFilter;
             }
 
             // The location id travels as a parameter; the parameter name must match the one
             // written into the closure subquery below.
-            const string locationId = "@join_currentlocationid";
-            parameters.Add(DalFactory.GetDbParameter(locationId, SqlDbType.Int, mRequest.CurrentLocationId));
+            const string locParamName = "@join_currentlocationid";
+            parameters.Add(DalFactory.GetDbParameter(locParamName, SqlDbType.Int, mRequest.CurrentLocationId));
             
             // LEFT JOIN on EventLog plus COUNT and SUM over CASE lets a tool with no matching
             // issues still appear, with IssuedCount 0 and Quantity 0. The closure table includes
@@ -141,14 +141,14 @@ namespace ToolControlReports.Reports
 	                                COUNT(CASE WHEN el.ActionId IS NOT NULL THEN 1 END) AS IssuedCount,
 	                                SUM(CASE WHEN el.ActionId IS NOT NULL THEN el.Quantity ELSE 0 END) AS Quantity
 	                            FROM Tools AS T
-		                            LEFT JOIN EventLog AS el ON el.ActionId = {(int) ActionType.IssuedTo} AND el.ToolId = t.ID {location}
+		                            LEFT JOIN EventLog AS el ON el.ActionId = {(int) ActionType.IssuedTo} AND el.ToolId = t.ID {dateFilter}
 		                            INNER JOIN MasterTools as mt ON t.MasterToolID = mt.ID
 	                            WHERE T.Deactivated = '0' AND
 	                            T.HomeLocationID IN
 	                            (
 		                            Select Descendant
 		                            FROM LocationsClosure tree
-		                            WHERE tree.Ancestor = {locationId}
+		                            WHERE tree.Ancestor = {locParamName}
 	                            )
 	                            GROUP BY mt.ID
 	                        ) As cnt ON cnt.ID = mt.ID                        
