@@ -17,13 +17,13 @@ namespace ToolControlReports.Nodes
             : base(parent, ReportHeadersEnum.Quantity, isSelected, width: 0f, filterInfo: filterInfo, usableInReport: true, displayWidth:true, hasOwnChildren:true)
         {
             {
-                var permAsmt = new ObservableCollectionRange<ReportTreeNode>();
+                var children = new ObservableCollectionRange<ReportTreeNode>();
 
-                permAsmt.Add(new ReportTreeNode(this, ReportHeadersEnum.PermanentAssignment, false, 1.0f, new ReportFloatFilter(), true, reportConverter: null));
-                permAsmt.Add(new ReportTreeNode(this, ReportHeadersEnum.ReservedQuantity, false, 1.0f, new ReportFloatFilter(), true, reportConverter: null));
-                permAsmt.Add(new ReportTreeNode(this, ReportHeadersEnum.MinimumQuantity, false, 1.0f, new ReportFloatFilter(), true, reportConverter: null));
-                permAsmt.Add(new ReportTreeNode(this, ReportHeadersEnum.SerialNumber, true, 1.0f, new ReportStringFilter(), true, reportConverter: null));
-                Children = permAsmt;
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.PermanentAssignment, false, 1.0f, new ReportFloatFilter(), true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.ReservedQuantity, false, 1.0f, new ReportFloatFilter(), true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.MinimumQuantity, false, 1.0f, new ReportFloatFilter(), true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.SerialNumber, true, 1.0f, new ReportStringFilter(), true, reportConverter: null));
+                Children = children;
             }
         }
 

@@ -22,28 +22,28 @@ namespace ToolControlReports.Nodes
             : base(parent, ReportHeadersEnum.Tool, isSelected, width: 0f, filterInfo: filterInfo, usableInReport: true, hasOwnChildren:true)
         {
             {
-                var tool = new ObservableCollectionRange<ReportTreeNode>();
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.SerialNumber, true, 1.0f, new ReportStringFilter(), true, reportConverter: null));
+                var children = new ObservableCollectionRange<ReportTreeNode>();
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.SerialNumber, true, 1.0f, new ReportStringFilter(), true, reportConverter: null));
                 // basicInfoOnly leaves MP, DateCreated and DateModified unselected. SerialNumber
                 // is selected in both cases.
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.MP, !basicInfoOnly, 1.0f, new ReportStringFilter(), true, reportConverter: null));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolName, false, 1.0f, new ReportStringFilter(), true, reportConverter: null));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolDescription, false, 1.0f, new ReportStringFilter(), true, reportConverter: null));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.DateCreated, !basicInfoOnly, 1.0f, new ReportIntFilter(), true, reportConverter: null));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.DateModified, !basicInfoOnly, 1.0f, new ReportIntFilter(), true, reportConverter: null));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.IssueBehavior, false, 1.0f, new ReportIntFilter(), true, reportConverter: null));
-                tool.Add(new UserDefinedFieldNode(this, ReportHeadersEnum.UserDefinedFieldTool1, false, request));
-                tool.Add(new UserDefinedFieldNode(this, ReportHeadersEnum.UserDefinedFieldTool2, false, request));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.MP, !basicInfoOnly, 1.0f, new ReportStringFilter(), true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolName, false, 1.0f, new ReportStringFilter(), true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolDescription, false, 1.0f, new ReportStringFilter(), true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.DateCreated, !basicInfoOnly, 1.0f, new ReportIntFilter(), true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.DateModified, !basicInfoOnly, 1.0f, new ReportIntFilter(), true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.IssueBehavior, false, 1.0f, new ReportIntFilter(), true, reportConverter: null));
+                children.Add(new UserDefinedFieldNode(this, ReportHeadersEnum.UserDefinedFieldTool1, false, request));
+                children.Add(new UserDefinedFieldNode(this, ReportHeadersEnum.UserDefinedFieldTool2, false, request));
                 // With usableInReport false, DisplayWidth defaults to false and DisplayFilterMsg
                 // to true. Movement has to be granted explicitly because it would also default to
                 // false.
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.Status, false, filterInfo: new ReportListFilter(ReportHeadersEnum.Status, request), usableInReport:false, allowNodeMovement:true, displayFilter:true, reportConverter:new IssueBehaviorReportDataConverter()));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.SequentialCheckoutId, false, 1.0f, new ReportStringFilter(), usableInReport: true, displayFilter:true, reportConverter: new HexStringReportDataConverter()));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolCertifiedPartNumber, false, 1.0f, new ReportStringFilter(), usableInReport: true, displayFilter:true, reportConverter: null));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolItemsAffectedMax, false, 1.25f, new ReportIntFilter(), usableInReport: true, displayFilter:true, reportConverter: null));
-                tool.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolItemsAffectedCount, false, 1.25f, new ReportIntFilter(), usableInReport: true, displayFilter: true, reportConverter: null));
-                tool.Add(new ToolParentNode(this, false, filterInfo: null, request: request));
-                Children = tool;
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.Status, false, filterInfo: new ReportListFilter(ReportHeadersEnum.Status, request), usableInReport:false, allowNodeMovement:true, displayFilter:true, reportConverter:new IssueBehaviorReportDataConverter()));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.SequentialCheckoutId, false, 1.0f, new ReportStringFilter(), usableInReport: true, displayFilter:true, reportConverter: new HexStringReportDataConverter()));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolCertifiedPartNumber, false, 1.0f, new ReportStringFilter(), usableInReport: true, displayFilter:true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolItemsAffectedMax, false, 1.25f, new ReportIntFilter(), usableInReport: true, displayFilter:true, reportConverter: null));
+                children.Add(new ReportTreeNode(this, ReportHeadersEnum.ToolItemsAffectedCount, false, 1.25f, new ReportIntFilter(), usableInReport: true, displayFilter: true, reportConverter: null));
+                children.Add(new ToolParentNode(this, false, filterInfo: null, request: request));
+                Children = children;
             }
 
             // Only null triggers the database load. An empty list is taken as meaning there are no
