@@ -16,13 +16,13 @@ namespace ToolControlReports.Nodes
         /// The group node itself has width 0 and carries only the caller's filter; the visible
         /// columns are its children.
         /// </summary>
-        public EmployeePersonalToolOwnerNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request)
+        public EmployeePersonalToolOwnerNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request)
             : base(
                 parent,
                 ReportHeadersEnum.PersonalToolOwner,
                 isSelected,
                 0f,
-                reportInfo,
+                filterInfo,
                 true,
                 null,
                 true,

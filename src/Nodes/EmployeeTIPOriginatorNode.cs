@@ -15,12 +15,12 @@ namespace ToolControlReports.Nodes
         /// <summary>
         /// The group node has width 0; the request is needed only for the full-name list filter.
         /// </summary>
-        public EmployeeTIPOriginatorNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request) : base(
+        public EmployeeTIPOriginatorNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request) : base(
             parent,
             ReportHeadersEnum.TIPOriginator,
             isSelected,
             0f,
-            reportInfo,
+            filterInfo,
             true,
             null,
             true,

@@ -15,12 +15,12 @@ namespace ToolControlReports.Nodes
         /// <summary>
         /// The width is 0 because the group itself never renders; its children supply the columns.
         /// </summary>
-        public EmployeeTIPResponsibleNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request) : base(
+        public EmployeeTIPResponsibleNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request) : base(
             parent,
             ReportHeadersEnum.TIPResponsible,
             isSelected,
             0f,
-            reportInfo,
+            filterInfo,
             true,
             null,
             true,

@@ -10,7 +10,7 @@ namespace ToolControlReports.Nodes {
     /// </summary>
     [DataContract]
     public class EmployeeTreeNode : ReportTreeNode {
-        public EmployeeTreeNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request) : base(parent, ReportHeadersEnum.Employee, isSelected, 0F, reportInfo) {
+        public EmployeeTreeNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request) : base(parent, ReportHeadersEnum.Employee, isSelected, 0F, filterInfo) {
             ObservableCollectionRange<ReportTreeNode> children = new ObservableCollectionRange<ReportTreeNode>();
             // Number is the default visible column and uses a list filter filled from the request;
             // other columns use free-text filters.

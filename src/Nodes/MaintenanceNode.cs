@@ -15,12 +15,12 @@ namespace ToolControlReports.Nodes
         /// <summary>
         /// The request is used only to build the status list filter.
         /// </summary>
-        public MaintenanceNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request) : base(
+        public MaintenanceNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request) : base(
             parent,
             ReportHeadersEnum.Maintenance,
             isSelected,
             0f,
-            reportInfo,
+            filterInfo,
             true,
             null,
             true,

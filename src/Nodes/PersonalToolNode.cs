@@ -12,8 +12,8 @@ namespace ToolControlReports.Nodes
         /// With basicInfoOnly set, the standard number starts unselected. The standard name and
         /// custom name stay selected either way.
         /// </summary>
-        public PersonalToolNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request, bool basicInfoOnly = false)
-            : base(parent, ReportHeadersEnum.ReportPersonalTool, isSelected, 0, reportInfo, true, null, true, null, null, null, true)
+        public PersonalToolNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request, bool basicInfoOnly = false)
+            : base(parent, ReportHeadersEnum.ReportPersonalTool, isSelected, 0, filterInfo, true, null, true, null, null, null, true)
         {
             // The owner group is the last child, so its columns follow the tool columns. It starts
             // selected and is given no filter of its own.

@@ -11,8 +11,8 @@ namespace ToolControlReports.Nodes
     [DataContract]
     public class ResponsibleEmployeeNode : ReportTreeNode
     {
-        public ResponsibleEmployeeNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request)
-            : base(parent, ReportHeadersEnum.ReportResponsible, isSelected, 0, reportInfo, true, null, true, null, null, null, true)
+        public ResponsibleEmployeeNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request)
+            : base(parent, ReportHeadersEnum.ReportResponsible, isSelected, 0, filterInfo, true, null, true, null, null, null, true)
         {
             // Only the type column uses a list filter, built for that column from the request. It
             // is also the widest at 2.5, and the ID, name and department columns are filtered as

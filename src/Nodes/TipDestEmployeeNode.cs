@@ -11,8 +11,8 @@ namespace ToolControlReports.Nodes
     [DataContract]
     public class TipDestEmployeeNode : ReportTreeNode
     {
-        public TipDestEmployeeNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request)
-            : base(parent, ReportHeadersEnum.ReportTipDestResponsible, isSelected, 0, reportInfo, true, null, true, null, null, null, true)
+        public TipDestEmployeeNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request)
+            : base(parent, ReportHeadersEnum.ReportTipDestResponsible, isSelected, 0, filterInfo, true, null, true, null, null, null, true)
         {
             // Unlike the responsible-employee group, the type column starts selected. It is the
             // only column with a list filter built from the request, and the rest are text filters

@@ -11,8 +11,8 @@ namespace ToolControlReports.Nodes
     [DataContract]
     public class TipLocationNode : ReportTreeNode
     {
-        public TipLocationNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo reportInfo, WcfReportRequestData request)
-            : base(parent, ReportHeadersEnum.ReportTipPlace, isSelected, 0, reportInfo, true, null, true, null, null, null, true)
+        public TipLocationNode(ReportTreeNode parent, bool isSelected, ReportFilterInfo filterInfo, WcfReportRequestData request)
+            : base(parent, ReportHeadersEnum.ReportTipPlace, isSelected, 0, filterInfo, true, null, true, null, null, null, true)
         {
             // Here the state is filtered as text, not through a list filter as in the device
             // location group.
