@@ -113,11 +113,11 @@ namespace ToolControlReports.Reports
         {
             if (RootNode.Children.Any(c => c.ColumnHeader == ReportHeadersEnum.StatusNames))
             {
-                string groupByClause = null;
+                string statusListQuery = null;
                 switch (DalFactory.SQLEngine)
                 {
                     case DalFactory.SQLEngineType.MYSQL:
-                        groupByClause =
+                        statusListQuery =
                             @"
     SELECT 
         ToolID,
@@ -128,7 +128,7 @@ namespace ToolControlReports.Reports
                         break;
 
                     case DalFactory.SQLEngineType.MSSQL:
-                        groupByClause =
+                        statusListQuery =
 @"
     SELECT DISTINCT
         ts.ToolID AS ToolID, 
@@ -154,7 +154,7 @@ namespace ToolControlReports.Reports
                 return $@"
 LEFT JOIN
 (
-    {groupByClause}
+    {statusListQuery}
 ) AS ts_Grp ON t.ID = ts_Grp.ToolID";
             }
 
